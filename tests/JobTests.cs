@@ -186,11 +186,9 @@ namespace ProductSupportTool.Tests
         [Fact]
         public void FactoryReset_WithTheRightSPC_RestoresTheDeviceDefaults()
         {
-            OpenGroup(0, 0);
-            EditRow(0, "router-7");
-            Click("btnAction", "OK\n");
-            m_App.RootFrame.GoBack();
-            m_App.RootFrame.GoBack();
+            uint uResult = 0;
+            ServiceSettings.Struct_SERVICE_ITEM_UPDATE update = new ServiceSettings.Struct_SERVICE_ITEM_UPDATE() { dwPageID = 1, dwGroupID = 1, dwItemID = 0, strItemVal = "router-7" };
+            ServiceSettings.imd.SetItemDetail(ref update, ref uResult);
             OpenGroup(2, 0);
             Assert.Equal("Reset", Find<Button>("btnAction").Content);
 

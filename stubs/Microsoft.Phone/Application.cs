@@ -27,7 +27,7 @@ namespace System.Windows
 
         // Opens "/Assembly;component/X.xaml" or "/X.xaml" among the application's resources,
         // whose names are the file names; the match ignores case.
-        public static XDocument LoadXaml(Uri uri)
+        internal static XDocument LoadXaml(Uri uri)
         {
             string strFile = uri.OriginalString.Substring(uri.OriginalString.LastIndexOf('/') + 1);
             Assembly assembly = Current.GetType().Assembly;
@@ -42,7 +42,7 @@ namespace System.Windows
             }
         }
 
-        public static Type XamlClass(XDocument document)
+        internal static Type XamlClass(XDocument document)
         {
             return Current.GetType().Assembly.GetType((string)document.Root.Attribute(m_xNamespace + "Class"));
         }

@@ -15,12 +15,6 @@ namespace System.Windows.Navigation
 {
     public class NavigationEventArgs : EventArgs
     {
-        public NavigationEventArgs(Uri uri)
-        {
-            Uri = uri;
-        }
-
-        public Uri Uri { get; private set; }
     }
 
     public class NavigationService
@@ -113,7 +107,7 @@ namespace Microsoft.Phone.Controls
             PhoneApplicationPage page = (PhoneApplicationPage)Activator.CreateInstance(type);
             page.NavigationService = new NavigationService(this);
             m_BackStack.Add(page);
-            page.NavigatedTo(new NavigationEventArgs(source));
+            page.NavigatedTo(new NavigationEventArgs());
             return true;
         }
 
@@ -121,7 +115,7 @@ namespace Microsoft.Phone.Controls
         {
             m_BackStack.RemoveAt(m_BackStack.Count - 1);
             PhoneApplicationPage page = m_BackStack[m_BackStack.Count - 1];
-            page.NavigatedTo(new NavigationEventArgs(null));
+            page.NavigatedTo(new NavigationEventArgs());
         }
     }
 }

@@ -24,24 +24,11 @@ namespace System.Windows
             Bottom = bottom;
         }
 
-        // XAML form: one, two or four comma-separated values.
+        // XAML form, as the app's XAML writes it: four comma-separated values.
         public static Thickness Parse(string strValue)
         {
             double[] values = Array.ConvertAll(strValue.Split(','), s => double.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
-            if (values.Length == 1)
-            {
-                return new Thickness(values[0], values[0], values[0], values[0]);
-            }
-            if (values.Length == 2)
-            {
-                return new Thickness(values[0], values[1], values[0], values[1]);
-            }
             return new Thickness(values[0], values[1], values[2], values[3]);
-        }
-
-        public override string ToString()
-        {
-            return Left + "," + Top + "," + Right + "," + Bottom;
         }
     }
 
