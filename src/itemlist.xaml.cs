@@ -159,9 +159,10 @@ namespace Product_Support_Tool
                         }
 
                         // The tap hint is shown only when Editable parses to true. An empty value
-                        // counts as not editable here.
+                        // counts as not editable, here and at every later bool.Parse.
                         if (string.IsNullOrEmpty(m_strEditable) == true)
                         {
+                            m_strEditable = "false";
                             textBlock_ItemEdit.Visibility = Visibility.Collapsed;
                         }
                         else
