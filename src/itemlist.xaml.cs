@@ -95,16 +95,13 @@ namespace Product_Support_Tool
                 // layout are applied below.
                 if (ItemModel.DetailItems.Count == 0)
                 {
-                    NavigationSettings _data_ = null;
-
                     // The entry is read here but not removed. Other handlers in this page add the
                     // same key again before navigating away.
                     if (IsolatedStorageSettings.ApplicationSettings.Contains("NavigationData") == true)
                     {
-                        _data_ = IsolatedStorageSettings.ApplicationSettings["NavigationData"] as NavigationSettings;
                         // The loaded settings are cached in the static
                         // NavigationData.navigationdata as well as copied into this page's fields.
-                        NavigationData.navigationdata = _data_;
+                        NavigationData.navigationdata = IsolatedStorageSettings.ApplicationSettings["NavigationData"] as NavigationSettings;
 
                         m_strPageID = NavigationData.navigationdata.strPageID;
                         m_strPageType = NavigationData.navigationdata.strPageType;
